@@ -192,7 +192,7 @@ public static class Engine
 
     static void Each(Action<MonoBehaviour> send)
     {
-        var live = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        var live = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         foreach (var b in live) if (b != null && b.gameObject.activeSelf) send(b);
     }
 }
