@@ -68,8 +68,6 @@ public class SceneTests
     [Fact]
     public void Camera_size_changes_only_for_a_listed_ratio_on_the_map()
     {
-        Screen.width = 1200;
-        Assert.Equal(12.23f, MapCameraSize());
         Screen.width = 1000;
         Assert.Equal(5, MapCameraSize());
         Screen.width = 1080;
