@@ -27,12 +27,13 @@ public class RefectionLine : MonoBehaviour {
 			{
 				LineRend.SetVertexCount(3);
 				LineRend.SetPosition(1, rhit.point);
-				RaycastHit2D hit2 = Physics2D.Raycast(rhit.point, Direction * -50.0f);
+				Vector2 reflectDirection = Vector2.Reflect(Direction, rhit.normal);
+				RaycastHit2D hit2 = Physics2D.Raycast(rhit.point + rhit.normal * 0.01f, reflectDirection * 50.0f);
+				LineRend.SetPosition(2, hit2.collider != null ? hit2.point : rhit.point + reflectDirection * 50.0f);
 				if (hit2.collider != null)
 				{
 					Debug.Log("2nd Hit :" + hit2.collider.name);
-					Vector3 reflectDirection = Vector3.Reflect(hit2.point,Vector3.back);
-					Debug.DrawRay(rhit.point,reflectDirection*-50.0f,Color.green);
+					Debug.DrawRay(rhit.point,reflectDirection*50.0f,Color.green);
 				}
 			}
 			else

@@ -15,6 +15,7 @@ public record struct Vector2(float x, float y)
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
     public static float Distance(Vector2 a, Vector2 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
     public void Normalize() { float m = Distance(this, zero); x /= m; y /= m; }
+    public static Vector2 Reflect(Vector2 d, Vector2 n) => d + n * (-2 * (d.x * n.x + d.y * n.y));
 }
 
 public record struct Vector3(float x, float y, float z)
@@ -24,7 +25,6 @@ public record struct Vector3(float x, float y, float z)
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
     public static Vector3 operator *(Vector3 a, float f) => new(a.x * f, a.y * f, a.z * f);
-    public static Vector3 Reflect(Vector3 d, Vector3 n) => d - n * (2 * (d.x * n.x + d.y * n.y + d.z * n.z));
 }
 
 public record struct Quaternion(Vector3 eulerAngles)
@@ -265,7 +265,7 @@ public class LineRenderer : Component
 }
 
 public class BoxCollider2D : Component { public Vector2 size = new(1, 1); }
-public struct RaycastHit2D { public BoxCollider2D collider; public Vector2 point; public float distance; }
+public struct RaycastHit2D { public BoxCollider2D collider; public Vector2 point, normal; public float distance; }
 
 public static class Physics2D
 {
@@ -280,17 +280,17 @@ public static class Physics2D
     {
         direction.Normalize();
         Vector2 c = box.transform.position;
-        float near = 0, far = float.PositiveInfinity;
-        Slab(origin.x, direction.x, c.x, box.size.x / 2, ref near, ref far);
-        Slab(origin.y, direction.y, c.y, box.size.y / 2, ref near, ref far);
-        return near <= far ? new RaycastHit2D { collider = box, point = origin + direction * near, distance = near } : default;
+        float far = float.PositiveInfinity, tx = Slab(origin.x, direction.x, c.x, box.size.x / 2, ref far),
+            ty = Slab(origin.y, direction.y, c.y, box.size.y / 2, ref far), near = Math.Max(0, Math.Max(tx, ty));
+        return near <= far ? new RaycastHit2D { collider = box, point = origin + direction * near,
+            normal = tx > ty ? new(-Math.Sign(direction.x), 0) : new(0, -Math.Sign(direction.y)), distance = near } : default;
     }
 
-    static void Slab(float o, float d, float c, float half, ref float near, ref float far)
+    static float Slab(float o, float d, float c, float half, ref float far)
     {
         float t1 = (c - half - o) / d, t2 = (c + half - o) / d;
-        near = Math.Max(near, Math.Min(t1, t2));
         far = Math.Min(far, Math.Max(t1, t2));
+        return Math.Min(t1, t2);
     }
 }
 

@@ -97,7 +97,7 @@ public class CannonTests
     {
         var line = Scenes.line.GetComponent<LineRenderer>();
         Engine.Step();
-        Assert.Equal(new Vector3[] { new(0, -4.5f, 0), new(0, 5.5f, 0), default }, line.positions);
+        Assert.Equal(new Vector3[] { new(0, -4.5f, 0), new(0, 5.5f, 0), new(0, -44.5f, 0) }, line.positions);
         Scenes.border.gameObject.tag = "Untagged";
         Engine.Step();
         Assert.Equal(new Vector3[] { new(0, -4.5f, 0), new(0, 5.5f, 0) }, line.positions);
