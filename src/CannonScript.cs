@@ -33,31 +33,27 @@ public class CannonScript : MonoBehaviour
         // Aiming is ignored while controls are stopped or the game is not in the Playing state.
         if (!mainscript.StopControl && GameEvent.Instance.GameStatus == GameState.Playing)
         {
-            Vector3 Temppos = Vector2.zero;                // World Pos
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition) - Vector3.back * 10;
 
-            Temppos = Camera.main.ScreenToWorldPoint(Input.mousePosition) - Vector3.back * 10;
-
-            Vector3 v2 = pos;
-
-            Vector2 v3 = Vector2.zero;                               // Object Pos
+            Vector2 objectPos;
 
             // Touch input arrives in screen space, so the cannon is projected to screen space;
             // otherwise both points are taken as local coordinates.
             if (mou)
             {
-                v3 = Camera.main.WorldToScreenPoint(transform.localPosition);
+                objectPos = Camera.main.WorldToScreenPoint(transform.localPosition);
             }
             else
             {
-                v3 = transform.localPosition;
+                objectPos = transform.localPosition;
 
             }
-            Vector2 v31 = new Vector2(v2.x - v3.x, v2.y - v3.y);
+            Vector2 direction = new Vector2(pos.x - objectPos.x, pos.y - objectPos.y);
             // Atan2 gives the full -180..180 range, e.g. a touch straight above gives 90 degrees.
-            float angle = Mathf.Atan2(v31.y, v31.x) * Mathf.Rad2Deg;
+            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 
             // The cannon turns only while the touch is above lowerLineAngle in world Y.
-            if (Temppos.y > mainscript.Instance.lowerLineAngle)
+            if (worldPos.y > mainscript.Instance.lowerLineAngle)
             {
                 transform.rotation = Quaternion.Euler(0, 0, angle);
             }
